@@ -102,6 +102,8 @@ namespace AecSpaceOffsetStandardBOMA
             UsableRules().AppendBoundingAdjacencyRule(new BoundingAdjacencyRuleUsable(this));
             UsableRules().AppendBoundingOpeningRule(new BoundingOpeningRuleUsable(this));
 
+            // Net Rules
+            NetRules().AppendBoundingAdjacencyRule(new BoundingAdjacencyRuleNet(this));
         }
 
         protected override void InitDatabase(Database database, bool isCurrent)
