@@ -122,14 +122,12 @@ namespace Autodesk.Aec.SpaceOffsetRulesManager
 
         protected abstract bool IsStandardStyle(ObjectId idStyle);
 
-        // The host's calls: load the standard with the current drawing open, open another drawing, ask about a style
+        // The host's calls: load the standard with the current drawing open, ask about a style
         public void Load(Database current)
         {
             InitRules();
             InitDatabase(current, true);
         }
-
-        public void OpenDatabase(Database database) => InitDatabase(database, false);
 
         public bool IsStyleOfStandard(ObjectId idStyle) => IsStandardStyle(idStyle);
     }
