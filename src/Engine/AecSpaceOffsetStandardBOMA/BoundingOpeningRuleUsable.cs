@@ -34,7 +34,7 @@ namespace AecSpaceOffsetStandardBOMA
             if (isExterior == isAdjExterior)
                 return new AecSpaceOffsetOpeningInfo(AecSpaceOffsetOpeningType.None);
 
-            ObjectId exteriorId = isExterior ? idAdjSpace : idSpace;
+            ObjectId interiorId = isExterior ? idAdjSpace : idSpace;
             AecSpaceOffsetOpeningInfo info = null;
 
             // Check to see whether to use the sill or head offset
@@ -42,14 +42,14 @@ namespace AecSpaceOffsetStandardBOMA
             double ceilingHeight = 0.0;
             Autodesk.AutoCAD.DatabaseServices.Transaction trans = null;
             Autodesk.AutoCAD.DatabaseServices.Transaction interiorTrans = null;
-            if (idOpening.Database != exteriorId.Database)
+            if (idOpening.Database != interiorId.Database)
             {
                 // Open the external database (should be a space - not opening or any other object)
                 Space space = null;
-                interiorTrans = exteriorId.Database.TransactionManager.StartTransaction();
+                interiorTrans = interiorId.Database.TransactionManager.StartTransaction();
                 if (interiorTrans != null)
                 {
-                    space = interiorTrans.GetObject(exteriorId, OpenMode.ForRead) as Space;
+                    space = interiorTrans.GetObject(interiorId, OpenMode.ForRead) as Space;
                     if (space != null)
                     {
                         ceilingHeight = space.CeilingHeight;
@@ -66,7 +66,7 @@ namespace AecSpaceOffsetStandardBOMA
                 trans = idOpening.Database.TransactionManager.StartTransaction();
                 if (trans != null)
                 {
-                    space = trans.GetObject(exteriorId, OpenMode.ForRead) as Space;
+                    space = trans.GetObject(interiorId, OpenMode.ForRead) as Space;
                     if (space != null)
                     {
                         ceilingHeight = space.CeilingHeight;
