@@ -16,35 +16,35 @@ namespace AecSpaceOffsetStandardBOMA
 		public override AecSpaceOffsetInfo Apply(ObjectId idSpace, ObjectId idObject, ObjectId idAdjSpace)
 		{
             // Get the current space
-            string name1 = "";
-            string name2 = "";
+            string spaceType = "";
+            string adjSpaceType = "";
 
             if (!idSpace.IsNull)
             {
-                name1 = standard.Classification(idSpace.Database).GetClassificationName(idSpace);
-                if(name1 == "StreetFrontage")
-                    name1 = "Exterior";
+                spaceType = standard.Classification(idSpace.Database).GetClassificationName(idSpace);
+                if(spaceType == "StreetFrontage")
+                    spaceType = "Exterior";
             }
 
             if (!idAdjSpace.IsNull)
             {
-                name2 = standard.Classification(idAdjSpace.Database).GetClassificationName(idAdjSpace);
-                if (name2 == "StreetFrontage")
-                    name2 = "Exterior";
+                adjSpaceType = standard.Classification(idAdjSpace.Database).GetClassificationName(idAdjSpace);
+                if (adjSpaceType == "StreetFrontage")
+                    adjSpaceType = "Exterior";
             }
 
             if( 
-                (name1 == "MVP" && name2 == "MVP") ||
-                (name1 == "FCA" && name2 == "FCA") ||
-                ((name1 == "Office" || name1 == "Store" || name1 == "BCA") 
+                (spaceType == "MVP" && adjSpaceType == "MVP") ||
+                (spaceType == "FCA" && adjSpaceType == "FCA") ||
+                ((spaceType == "Office" || spaceType == "Store" || spaceType == "BCA") 
                  && 
-                  (name2 == "Office" || name2 == "Store" || name2 == "BCA"))
+                  (adjSpaceType == "Office" || adjSpaceType == "Store" || adjSpaceType == "BCA"))
                )
             {
                 return new AecSpaceOffsetInfo(AecSpaceOffsetType.WallCenterline);
             }
-            else if (((name1 == "Store" && name2 == "Exterior") || (name1 == "MVP" && (name2 == "Office" || name2 == "Store" || name2 == "FCA" || name2 == "BCA")) ||
-                      (name1 == "FCA" && (name2 == "Office" || name2 == "Store" || name2 == "BCA"))))
+            else if (((spaceType == "Store" && adjSpaceType == "Exterior") || (spaceType == "MVP" && (adjSpaceType == "Office" || adjSpaceType == "Store" || adjSpaceType == "FCA" || adjSpaceType == "BCA")) ||
+                      (spaceType == "FCA" && (adjSpaceType == "Office" || adjSpaceType == "Store" || adjSpaceType == "BCA"))))
             {
                 return new AecSpaceOffsetInfo(AecSpaceOffsetType.Exterior);
             }
